@@ -33,6 +33,7 @@ public class Screenshot : MonoBehaviour {
 
     public IEnumerator StartGetScreenShot () {
         yield return new WaitForEndOfFrame ();
+        Application.CaptureScreenshot (GetPreFileLocation () + FolderSeparatedStr () + GetFileName () + ".png");
     }
 
     public string FolderSeparatedStr() {
