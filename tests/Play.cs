@@ -18,6 +18,16 @@ public abstract class SceneTest : IDisposable {
 		Application.LoadLevel ("Test");
 	}
 
+	protected static T Make<T> (string name = "part", Transform parent = null) where T : Component {
+		GameObject gameObject = new GameObject (name);
+		gameObject.transform.parent = parent;
+		return gameObject.GetComponent<T> () ?? gameObject.AddComponent<T> ();
+	}
+
+	protected static void Near (Vector3 expected, Vector3 actual) {
+		Xunit.Assert.True ((expected - actual).magnitude < 0.01f, expected + " != " + actual);
+	}
+
 	protected static void Play (float seconds) {
 		for (float played = 0; played < seconds; played += 0.02f) {
 			Host.PlayFrame (0.02f);
