@@ -94,7 +94,7 @@ public class DancePeople : MonoBehaviour {
 		return time / walkForwardSpeed;
 	}
 
-	public void WalkToTarget (Transform[] points, bool startWalk, bool getOn , bool standInLine, bool disableObjectFinishGetOn) {
+	public void WalkToTarget (Transform[] points, bool startWalk, bool getOn = false, bool standInLine = false, bool disableObjectFinishGetOn = true) {
 		nowPoint = 0;
 		walkPoints = points;
 		walkToStandInLine = standInLine;

@@ -1,0 +1,7 @@
+/// <summary>
+/// What the action camera shows: nothing, or people getting in or out of the bus.
+/// </summary>
+public enum ActionFlags {
+	None,
+	GetInOrGetOut
+}
