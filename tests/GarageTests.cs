@@ -1,0 +1,248 @@
+using System;
+using System.IO;
+using System.Linq;
+using GameDataEditor;
+using UnityEngine;
+using UnityEngine.UI;
+using Xunit;
+
+public class GarageTests : SceneTest {
+	Garage g;
+	InfoWindowsCtrl info;
+	DailyBonusCtrl daily;
+	GameObject carLock, upgradeButton;
+	ZallalinSDK sdk = ZallalinSDK.Instance ();
+
+	public GarageTests () {
+		GDEDataManager.Init ("gde_data");
+		sdk.paid = sdk.interstitialOff = false;
+	}
+
+	static int Money => Main.Sington ().GetUserData ().money;
+
+	static T Ui<T> (string name = "ui", Transform parent = null) where T : Component {
+		GameObject go = new GameObject (name);
+		go.transform.SetParent (parent, false);
+		return go.AddComponent<T> ();
+	}
+
+	static GameObject Panel (string name, bool shown) {
+		UITween tween = Ui<UITween> (name);
+		tween.tweenName = name;
+		tween.gameObject.SetActive (shown);
+		return tween.gameObject;
+	}
+
+	static ImageSlot Slot () {
+		ImageSlot slot = Ui<ImageSlot> ();
+		slot.maxImage = Ui<Image> ();
+		slot.valueImage = Ui<Image> ();
+		return slot;
+	}
+
+	// The Garage scene as the engine would load it, played to its first frame.
+	void Build () {
+		Application.LoadLevel ("Garage");
+		info = Ui<InfoWindowsCtrl> ();
+		info.infoText = Ui<Text> ();
+		info.noButton = new GameObject ("no");
+		Ui<Text> ("CarNeedRealMoneyText");
+		carLock = Panel ("CarLock", false);
+		upgradeButton = Panel ("UpgradeButton", true);
+		daily = Ui<DailyBonusCtrl> ();
+		daily.gameObject.SetActive (false);
+		ItemBuyButton button = Ui<ItemBuyButton> ();
+		button.selectMark = new GameObject ("mark");
+		button.selectMark.transform.SetParent (button.transform, false);
+		g = Ui<Garage> ();
+		g.daily = daily.gameObject;
+		g.busSpace = g.transform;
+		g.leftButton = Ui<Image> ().gameObject;
+		g.rightButton = Ui<Image> ().gameObject;
+		g.carNeedMoney = Ui<Text> ();
+		g.upDateNeedMoney = Ui<Text> ();
+		g.fullDateNeedMoney = Ui<Text> ();
+		g.nowCarIndex_text = Ui<Text> ();
+		g.speedImageSlot = Slot ();
+		g.handingImageSlot = Slot ();
+		g.paints = Ui<ItemListCtrl> ();
+		g.paints.notification = "ChangeColor";
+		g.wheels = Ui<ItemListCtrl> ();
+		g.wheels.notification = "ChangeWheel";
+		g.paints.buttonPrefab = g.wheels.buttonPrefab = button;
+		Play (0.02f);
+	}
+
+	[Fact]
+	public void BrowseStartsOnTheSavedCarWithItsPageAndClampsLeftAndRight () {
+		Main.Sington ().GetUserData ().nowcar = "Car2";
+		Build ();
+		Assert.Equal ("2", g.nowCarIndex_text.text);
+		Assert.True (g.carShows[1].activeSelf && !g.carShows[0].activeSelf && carLock.activeSelf);
+		Assert.Equal ("300 150 $0.99 $1.99", string.Join (" ", g.carNeedMoney.text, g.upDateNeedMoney.text, g.fullDateNeedMoney.text, GameObject.Find ("CarNeedRealMoneyText").GetComponent<Text> ().text));
+		Assert.Equal (new[] { "Wheel2a", "Wheel2b" }, g.wheels.buttons.Select (b => b.data.Key));
+		Assert.True (g.wheels.buttons[0].selectMark.activeSelf && !g.wheels.buttons[1].selectMark.activeSelf);
+		g.OnLeft ();
+		g.OnLeft ();
+		Assert.Equal ("1", g.nowCarIndex_text.text);
+		Assert.False (carLock.activeSelf);
+		Assert.Equal (Color.gray, g.leftButton.GetComponent<Image> ().color);
+		Assert.Equal (28 / 70f, g.speedImageSlot.valueImage.fillAmount, 4);
+		Assert.Equal (40 / 70f, g.speedImageSlot.maxImage.fillAmount, 4);
+		Assert.Equal (21 / 60f, g.handingImageSlot.valueImage.fillAmount, 4);
+		for (int i = 0; i < 3; i++) {
+			g.OnRight ();
+		}
+		Assert.Equal ("3", g.nowCarIndex_text.text);
+		Assert.Equal (Color.gray, g.rightButton.GetComponent<Image> ().color);
+		Assert.Equal (Color.white, g.leftButton.GetComponent<Image> ().color);
+	}
+
+	[Fact]
+	public void YesInTheDialogBuysAndUpgradesWithCoins () {
+		Build ();
+		g.OnRight ();
+		g.BuyCar ();
+		Assert.Equal ("Do you wanna buy this army vehicle?", info.infoText.text);
+		info.OnYes ();
+		Assert.True (g.GetNowCar ().isunlcok && !carLock.activeSelf && !info.gameObject.activeSelf);
+		g.OnClickUpdate ();
+		info.OnYes ();
+		Assert.Equal (50, Money);
+		Assert.Equal ("1", "" + g.GetNowCar ().nowLevel);
+		Assert.Equal (29 / 70f, g.speedImageSlot.valueImage.fillAmount, 4);
+	}
+
+	[Fact]
+	public void NotEnoughCoinsOffersTheShopAndNoDeclines () {
+		Build ();
+		g.OnRight ();
+		g.OnRight ();
+		g.BuyCar ();
+		info.OnYes ();
+		Assert.True (info.gameObject.activeSelf && info.infoText.text.StartsWith ("Not enough cash!"));
+		info.OnNo ();
+		Assert.False (info.gameObject.activeSelf || g.GetNowCar ().isunlcok);
+		g.OnClickUpdate ();
+		info.OnYes ();
+		info.OnYes ();
+		Assert.Equal (0, g.GetNowCar ().nowLevel);
+		Assert.Equal (500, Money);
+		Play (1.9f);
+		Assert.True (PlayUntil (() => Application.loadedLevelName == "Shop", 0.2f));
+		Assert.Equal ("Garage", ChangeScene.lastSceneName);
+	}
+
+	[Fact]
+	public void UpgradesStopAtLevel5AndStayAfterReopeningTheGarage () {
+		Build ();
+		for (int i = 0; i < 3; i++) {
+			g.OnClickUpdate ();
+			info.OnYes ();
+		}
+		Assert.Equal (200, Money);
+		Assert.False (upgradeButton.activeSelf);
+		g.OnClickUpdate ();
+		Assert.False (info.gameObject.activeSelf);
+		sdk.paid = true;
+		g.OnFullUpdate ();
+		Assert.True (sdk.paid);
+		g.OnBack ();
+		Assert.True (PlayUntil (() => Application.loadedLevelName == "SceneSelect", 3));
+		Build ();
+		Assert.Equal (5, g.GetNowCar ().nowLevel);
+		Assert.Equal (40 / 70f, g.speedImageSlot.valueImage.fillAmount, 4);
+	}
+
+	[Fact]
+	public void RealMoneyBuyAndFullUpgradeWorkOnlyWhenPaid () {
+		Build ();
+		g.OnRight ();
+		GDECarData car = g.GetNowCar ();
+		g.OnRealMoneyBuy ();
+		g.OnFullUpdate ();
+		Assert.False (car.isunlcok || sdk.interstitialOff);
+		Assert.Equal (0, car.nowLevel);
+		sdk.paid = true;
+		g.OnRealMoneyBuy ();
+		Assert.True (car.isunlcok && sdk.interstitialOff && !carLock.activeSelf);
+		Assert.True (car.paint_list.Concat (car.wheel_list).All (item => item.isunlcok));
+		sdk.paid = true;
+		g.OnFullUpdate ();
+		Assert.Equal (5, car.nowLevel);
+		Assert.False (upgradeButton.activeSelf);
+	}
+
+	[Fact]
+	public void ChoosingAnUnlockedPaintOrWheelChangesTheCarAndALockedOneNothing () {
+		Build ();
+		GDECarData car = g.GetNowCar ();
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter ();
+		Console.SetOut (log);
+		g.wheels.buttons[2].OnClick ();
+		Assert.Equal ("Wheel1a", car.nowwheel.Key);
+		g.wheels.buttons[1].OnClick ();
+		g.paints.CreatList (car.paint_list);
+		g.paints.buttons[1].OnClick ();
+		Console.SetOut (console);
+		Assert.Equal ("Wheel1b Paint1b", car.nowwheel.Key + " " + car.nowpaint.Key);
+		Assert.True (g.wheels.buttons[1].selectMark.activeSelf && !g.wheels.buttons[0].selectMark.activeSelf);
+		Assert.Equal ("PlaySound WheelUpdate\nPlaySound Paint\n", log.ToString ());
+	}
+
+	[Fact]
+	public void PlayWaitsForTheDailyBonusThenSavesTheCarAndOpensLevelSelect () {
+		PlayerPrefs.SetString ("DailyBonusDay", "");
+		Build ();
+		g.OnRight ();
+		g.BuyCar ();
+		info.OnYes ();
+		g.Play ();
+		Play (3);
+		Assert.Equal ("Garage", Application.loadedLevelName);
+		daily.OnGetBonus ();
+		Assert.True (DailyBonusCtrl.IsGot () && !daily.gameObject.activeSelf);
+		Assert.Equal (300, Money);
+		g.Play ();
+		Assert.True (PlayUntil (() => Application.loadedLevelName == "LevelSelect", 3));
+		Assert.Equal ("Car2", Main.Sington ().GetUserData ().nowcar);
+	}
+
+	[Fact]
+	public void ShopFillsItsButtonsBillsCoinsAndBackGoesToTheGarageThroughLoading () {
+		Application.LoadLevel ("Shop");
+		Shop shop = Ui<Shop> ();
+		shop.hotCount = 1;
+		for (int i = 1; i <= 3; i++) {
+			BuyCashButton b = Ui<BuyCashButton> ("b", shop.transform);
+			b.addText = Ui<Text> ();
+			b.priceText = Ui<Text> ();
+			b.icon = b.hotImage = Ui<Image> ();
+			shop.itemsPurchaseKey.Add ("coins" + i);
+			shop.itemsPurchasePrice.Add (i - 0.01f);
+			shop.itemsAddCoinCount.Add (100 * i);
+			shop.itemsTempAddCoinCount.Add (0);
+			shop.cashButtonsIcons.Add (new Sprite ());
+		}
+		Ui<BuyCashButton> ("off", shop.transform).gameObject.SetActive (false);
+		shop.GetCashButtons ();
+		shop.FillInfos ();
+		BuyCashButton last = shop.cashButtons[2];
+		Assert.Equal (3, shop.cashButtons.Count);
+		Assert.Equal ("$2.99 300", last.priceText.text + " " + last.addText.text);
+		Assert.True (last.hotImage.gameObject.activeSelf && !shop.cashButtons[1].hotImage.gameObject.activeSelf);
+		last.removeAd = true;
+		last.ClickBuy ();
+		Assert.False (sdk.interstitialOff);
+		sdk.paid = true;
+		last.ClickBuy ();
+		Assert.True (sdk.interstitialOff);
+		Assert.Equal (800, Money);
+		ChangeScene.lastSceneName = "Garage";
+		shop.Back ();
+		Assert.Equal ("Loading", Application.loadedLevelName);
+		Play (0.02f);
+		Assert.Equal ("Garage", Application.loadedLevelName);
+	}
+}
