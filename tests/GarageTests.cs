@@ -20,54 +20,48 @@ public class GarageTests : SceneTest {
 
 	static int Money => Main.Sington ().GetUserData ().money;
 
-	static T Ui<T> (string name = "ui", Transform parent = null) where T : Component {
-		GameObject go = new GameObject (name);
-		go.transform.SetParent (parent, false);
-		return go.AddComponent<T> ();
-	}
-
 	static GameObject Panel (string name, bool shown) {
-		UITween tween = Ui<UITween> (name);
+		UITween tween = Make<UITween> (name);
 		tween.tweenName = name;
 		tween.gameObject.SetActive (shown);
 		return tween.gameObject;
 	}
 
 	static ImageSlot Slot () {
-		ImageSlot slot = Ui<ImageSlot> ();
-		slot.maxImage = Ui<Image> ();
-		slot.valueImage = Ui<Image> ();
+		ImageSlot slot = Make<ImageSlot> ();
+		slot.maxImage = Make<Image> ();
+		slot.valueImage = Make<Image> ();
 		return slot;
 	}
 
 	// The Garage scene as the engine would load it, played to its first frame.
 	void Build () {
 		Application.LoadLevel ("Garage");
-		info = Ui<InfoWindowsCtrl> ();
-		info.infoText = Ui<Text> ();
+		info = Make<InfoWindowsCtrl> ();
+		info.infoText = Make<Text> ();
 		info.noButton = new GameObject ("no");
-		Ui<Text> ("CarNeedRealMoneyText");
+		Make<Text> ("CarNeedRealMoneyText");
 		carLock = Panel ("CarLock", false);
 		upgradeButton = Panel ("UpgradeButton", true);
-		daily = Ui<DailyBonusCtrl> ();
+		daily = Make<DailyBonusCtrl> ();
 		daily.gameObject.SetActive (false);
-		ItemBuyButton button = Ui<ItemBuyButton> ();
+		ItemBuyButton button = Make<ItemBuyButton> ();
 		button.selectMark = new GameObject ("mark");
 		button.selectMark.transform.SetParent (button.transform, false);
-		g = Ui<Garage> ();
+		g = Make<Garage> ();
 		g.daily = daily.gameObject;
 		g.busSpace = g.transform;
-		g.leftButton = Ui<Image> ().gameObject;
-		g.rightButton = Ui<Image> ().gameObject;
-		g.carNeedMoney = Ui<Text> ();
-		g.upDateNeedMoney = Ui<Text> ();
-		g.fullDateNeedMoney = Ui<Text> ();
-		g.nowCarIndex_text = Ui<Text> ();
+		g.leftButton = Make<Image> ().gameObject;
+		g.rightButton = Make<Image> ().gameObject;
+		g.carNeedMoney = Make<Text> ();
+		g.upDateNeedMoney = Make<Text> ();
+		g.fullDateNeedMoney = Make<Text> ();
+		g.nowCarIndex_text = Make<Text> ();
 		g.speedImageSlot = Slot ();
 		g.handingImageSlot = Slot ();
-		g.paints = Ui<ItemListCtrl> ();
+		g.paints = Make<ItemListCtrl> ();
 		g.paints.notification = "ChangeColor";
-		g.wheels = Ui<ItemListCtrl> ();
+		g.wheels = Make<ItemListCtrl> ();
 		g.wheels.notification = "ChangeWheel";
 		g.paints.buttonPrefab = g.wheels.buttonPrefab = button;
 		Play (0.02f);
@@ -212,20 +206,20 @@ public class GarageTests : SceneTest {
 	[Fact]
 	public void ShopFillsItsButtonsBillsCoinsAndBackGoesToTheGarageThroughLoading () {
 		Application.LoadLevel ("Shop");
-		Shop shop = Ui<Shop> ();
+		Shop shop = Make<Shop> ();
 		shop.hotCount = 1;
 		for (int i = 1; i <= 3; i++) {
-			BuyCashButton b = Ui<BuyCashButton> ("b", shop.transform);
-			b.addText = Ui<Text> ();
-			b.priceText = Ui<Text> ();
-			b.icon = b.hotImage = Ui<Image> ();
+			BuyCashButton b = Make<BuyCashButton> ("b", shop.transform);
+			b.addText = Make<Text> ();
+			b.priceText = Make<Text> ();
+			b.icon = b.hotImage = Make<Image> ();
 			shop.itemsPurchaseKey.Add ("coins" + i);
 			shop.itemsPurchasePrice.Add (i - 0.01f);
 			shop.itemsAddCoinCount.Add (100 * i);
 			shop.itemsTempAddCoinCount.Add (0);
 			shop.cashButtonsIcons.Add (new Sprite ());
 		}
-		Ui<BuyCashButton> ("off", shop.transform).gameObject.SetActive (false);
+		Make<BuyCashButton> ("off", shop.transform).gameObject.SetActive (false);
 		shop.GetCashButtons ();
 		shop.FillInfos ();
 		BuyCashButton last = shop.cashButtons[2];
