@@ -7,7 +7,7 @@ using UnityEngine.UI;
 using Xunit;
 
 public class GarageTests : SceneTest {
-	Garage g;
+	Garage garage;
 	InfoWindowsCtrl info;
 	DailyBonusCtrl daily;
 	GameObject carLock, upgradeButton;
@@ -48,22 +48,22 @@ public class GarageTests : SceneTest {
 		ItemBuyButton button = Make<ItemBuyButton> ();
 		button.selectMark = new GameObject ("mark");
 		button.selectMark.transform.SetParent (button.transform, false);
-		g = Make<Garage> ();
-		g.daily = daily.gameObject;
-		g.busSpace = g.transform;
-		g.leftButton = Make<Image> ().gameObject;
-		g.rightButton = Make<Image> ().gameObject;
-		g.carNeedMoney = Make<Text> ();
-		g.upDateNeedMoney = Make<Text> ();
-		g.fullDateNeedMoney = Make<Text> ();
-		g.nowCarIndex_text = Make<Text> ();
-		g.speedImageSlot = Slot ();
-		g.handingImageSlot = Slot ();
-		g.paints = Make<ItemListCtrl> ();
-		g.paints.notification = "ChangeColor";
-		g.wheels = Make<ItemListCtrl> ();
-		g.wheels.notification = "ChangeWheel";
-		g.paints.buttonPrefab = g.wheels.buttonPrefab = button;
+		garage = Make<Garage> ();
+		garage.daily = daily.gameObject;
+		garage.busSpace = garage.transform;
+		garage.leftButton = Make<Image> ().gameObject;
+		garage.rightButton = Make<Image> ().gameObject;
+		garage.carNeedMoney = Make<Text> ();
+		garage.upDateNeedMoney = Make<Text> ();
+		garage.fullDateNeedMoney = Make<Text> ();
+		garage.nowCarIndex_text = Make<Text> ();
+		garage.speedImageSlot = Slot ();
+		garage.handingImageSlot = Slot ();
+		garage.paints = Make<ItemListCtrl> ();
+		garage.paints.notification = "ChangeColor";
+		garage.wheels = Make<ItemListCtrl> ();
+		garage.wheels.notification = "ChangeWheel";
+		garage.paints.buttonPrefab = garage.wheels.buttonPrefab = button;
 		Play (0.02f);
 	}
 
@@ -71,56 +71,56 @@ public class GarageTests : SceneTest {
 	public void BrowseStartsOnTheSavedCarWithItsPageAndClampsLeftAndRight () {
 		Main.Sington ().GetUserData ().nowcar = "Car2";
 		Build ();
-		Assert.Equal ("2", g.nowCarIndex_text.text);
-		Assert.True (g.carShows[1].activeSelf && !g.carShows[0].activeSelf && carLock.activeSelf);
-		Assert.Equal ("300 150 $0.99 $1.99", string.Join (" ", g.carNeedMoney.text, g.upDateNeedMoney.text, g.fullDateNeedMoney.text, GameObject.Find ("CarNeedRealMoneyText").GetComponent<Text> ().text));
-		Assert.Equal (new[] { "Wheel2a", "Wheel2b" }, g.wheels.buttons.Select (b => b.data.Key));
-		Assert.True (g.wheels.buttons[0].selectMark.activeSelf && !g.wheels.buttons[1].selectMark.activeSelf);
-		g.OnLeft ();
-		g.OnLeft ();
-		Assert.Equal ("1", g.nowCarIndex_text.text);
+		Assert.Equal ("2", garage.nowCarIndex_text.text);
+		Assert.True (garage.carShows[1].activeSelf && !garage.carShows[0].activeSelf && carLock.activeSelf);
+		Assert.Equal ("300 150 $0.99 $1.99", string.Join (" ", garage.carNeedMoney.text, garage.upDateNeedMoney.text, garage.fullDateNeedMoney.text, GameObject.Find ("CarNeedRealMoneyText").GetComponent<Text> ().text));
+		Assert.Equal (new[] { "Wheel2a", "Wheel2b" }, garage.wheels.buttons.Select (b => b.data.Key));
+		Assert.True (garage.wheels.buttons[0].selectMark.activeSelf && !garage.wheels.buttons[1].selectMark.activeSelf);
+		garage.OnLeft ();
+		garage.OnLeft ();
+		Assert.Equal ("1", garage.nowCarIndex_text.text);
 		Assert.False (carLock.activeSelf);
-		Assert.Equal (Color.gray, g.leftButton.GetComponent<Image> ().color);
-		Assert.Equal (28 / 70f, g.speedImageSlot.valueImage.fillAmount, 4);
-		Assert.Equal (40 / 70f, g.speedImageSlot.maxImage.fillAmount, 4);
-		Assert.Equal (21 / 60f, g.handingImageSlot.valueImage.fillAmount, 4);
+		Assert.Equal (Color.gray, garage.leftButton.GetComponent<Image> ().color);
+		Assert.Equal (28 / 70f, garage.speedImageSlot.valueImage.fillAmount, 4);
+		Assert.Equal (40 / 70f, garage.speedImageSlot.maxImage.fillAmount, 4);
+		Assert.Equal (21 / 60f, garage.handingImageSlot.valueImage.fillAmount, 4);
 		for (int i = 0; i < 3; i++) {
-			g.OnRight ();
+			garage.OnRight ();
 		}
-		Assert.Equal ("3", g.nowCarIndex_text.text);
-		Assert.Equal (Color.gray, g.rightButton.GetComponent<Image> ().color);
-		Assert.Equal (Color.white, g.leftButton.GetComponent<Image> ().color);
+		Assert.Equal ("3", garage.nowCarIndex_text.text);
+		Assert.Equal (Color.gray, garage.rightButton.GetComponent<Image> ().color);
+		Assert.Equal (Color.white, garage.leftButton.GetComponent<Image> ().color);
 	}
 
 	[Fact]
 	public void YesInTheDialogBuysAndUpgradesWithCoins () {
 		Build ();
-		g.OnRight ();
-		g.BuyCar ();
+		garage.OnRight ();
+		garage.BuyCar ();
 		Assert.Equal ("Do you wanna buy this army vehicle?", info.infoText.text);
 		info.OnYes ();
-		Assert.True (g.GetNowCar ().isunlcok && !carLock.activeSelf && !info.gameObject.activeSelf);
-		g.OnClickUpdate ();
+		Assert.True (garage.GetNowCar ().isunlcok && !carLock.activeSelf && !info.gameObject.activeSelf);
+		garage.OnClickUpdate ();
 		info.OnYes ();
 		Assert.Equal (50, Money);
-		Assert.Equal ("1", "" + g.GetNowCar ().nowLevel);
-		Assert.Equal (29 / 70f, g.speedImageSlot.valueImage.fillAmount, 4);
+		Assert.Equal (1, garage.GetNowCar ().nowLevel);
+		Assert.Equal (29 / 70f, garage.speedImageSlot.valueImage.fillAmount, 4);
 	}
 
 	[Fact]
 	public void NotEnoughCoinsOffersTheShopAndNoDeclines () {
 		Build ();
-		g.OnRight ();
-		g.OnRight ();
-		g.BuyCar ();
+		garage.OnRight ();
+		garage.OnRight ();
+		garage.BuyCar ();
 		info.OnYes ();
 		Assert.True (info.gameObject.activeSelf && info.infoText.text.StartsWith ("Not enough cash!"));
 		info.OnNo ();
-		Assert.False (info.gameObject.activeSelf || g.GetNowCar ().isunlcok);
-		g.OnClickUpdate ();
+		Assert.False (info.gameObject.activeSelf || garage.GetNowCar ().isunlcok);
+		garage.OnClickUpdate ();
 		info.OnYes ();
 		info.OnYes ();
-		Assert.Equal (0, g.GetNowCar ().nowLevel);
+		Assert.Equal (0, garage.GetNowCar ().nowLevel);
 		Assert.Equal (500, Money);
 		Play (1.9f);
 		Assert.True (PlayUntil (() => Application.loadedLevelName == "Shop", 0.2f));
@@ -131,38 +131,38 @@ public class GarageTests : SceneTest {
 	public void UpgradesStopAtLevel5AndStayAfterReopeningTheGarage () {
 		Build ();
 		for (int i = 0; i < 3; i++) {
-			g.OnClickUpdate ();
+			garage.OnClickUpdate ();
 			info.OnYes ();
 		}
 		Assert.Equal (200, Money);
 		Assert.False (upgradeButton.activeSelf);
-		g.OnClickUpdate ();
+		garage.OnClickUpdate ();
 		Assert.False (info.gameObject.activeSelf);
 		sdk.paid = true;
-		g.OnFullUpdate ();
+		garage.OnFullUpdate ();
 		Assert.True (sdk.paid);
-		g.OnBack ();
+		garage.OnBack ();
 		Assert.True (PlayUntil (() => Application.loadedLevelName == "SceneSelect", 3));
 		Build ();
-		Assert.Equal (5, g.GetNowCar ().nowLevel);
-		Assert.Equal (40 / 70f, g.speedImageSlot.valueImage.fillAmount, 4);
+		Assert.Equal (5, garage.GetNowCar ().nowLevel);
+		Assert.Equal (40 / 70f, garage.speedImageSlot.valueImage.fillAmount, 4);
 	}
 
 	[Fact]
 	public void RealMoneyBuyAndFullUpgradeWorkOnlyWhenPaid () {
 		Build ();
-		g.OnRight ();
-		GDECarData car = g.GetNowCar ();
-		g.OnRealMoneyBuy ();
-		g.OnFullUpdate ();
+		garage.OnRight ();
+		GDECarData car = garage.GetNowCar ();
+		garage.OnRealMoneyBuy ();
+		garage.OnFullUpdate ();
 		Assert.False (car.isunlcok || sdk.interstitialOff);
 		Assert.Equal (0, car.nowLevel);
 		sdk.paid = true;
-		g.OnRealMoneyBuy ();
+		garage.OnRealMoneyBuy ();
 		Assert.True (car.isunlcok && sdk.interstitialOff && !carLock.activeSelf);
 		Assert.True (car.paint_list.Concat (car.wheel_list).All (item => item.isunlcok));
 		sdk.paid = true;
-		g.OnFullUpdate ();
+		garage.OnFullUpdate ();
 		Assert.Equal (5, car.nowLevel);
 		Assert.False (upgradeButton.activeSelf);
 	}
@@ -170,18 +170,18 @@ public class GarageTests : SceneTest {
 	[Fact]
 	public void ChoosingAnUnlockedPaintOrWheelChangesTheCarAndALockedOneNothing () {
 		Build ();
-		GDECarData car = g.GetNowCar ();
+		GDECarData car = garage.GetNowCar ();
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter ();
 		Console.SetOut (log);
-		g.wheels.buttons[2].OnClick ();
+		garage.wheels.buttons[2].OnClick ();
 		Assert.Equal ("Wheel1a", car.nowwheel.Key);
-		g.wheels.buttons[1].OnClick ();
-		g.paints.CreatList (car.paint_list);
-		g.paints.buttons[1].OnClick ();
+		garage.wheels.buttons[1].OnClick ();
+		garage.paints.CreatList (car.paint_list);
+		garage.paints.buttons[1].OnClick ();
 		Console.SetOut (console);
 		Assert.Equal ("Wheel1b Paint1b", car.nowwheel.Key + " " + car.nowpaint.Key);
-		Assert.True (g.wheels.buttons[1].selectMark.activeSelf && !g.wheels.buttons[0].selectMark.activeSelf);
+		Assert.True (garage.wheels.buttons[1].selectMark.activeSelf && !garage.wheels.buttons[0].selectMark.activeSelf);
 		Assert.Equal ("PlaySound WheelUpdate\nPlaySound Paint\n", log.ToString ());
 	}
 
@@ -189,16 +189,16 @@ public class GarageTests : SceneTest {
 	public void PlayWaitsForTheDailyBonusThenSavesTheCarAndOpensLevelSelect () {
 		PlayerPrefs.SetString ("DailyBonusDay", "");
 		Build ();
-		g.OnRight ();
-		g.BuyCar ();
+		garage.OnRight ();
+		garage.BuyCar ();
 		info.OnYes ();
-		g.Play ();
+		garage.Play ();
 		Play (3);
 		Assert.Equal ("Garage", Application.loadedLevelName);
 		daily.OnGetBonus ();
 		Assert.True (DailyBonusCtrl.IsGot () && !daily.gameObject.activeSelf);
 		Assert.Equal (300, Money);
-		g.Play ();
+		garage.Play ();
 		Assert.True (PlayUntil (() => Application.loadedLevelName == "LevelSelect", 3));
 		Assert.Equal ("Car2", Main.Sington ().GetUserData ().nowcar);
 	}

@@ -45,7 +45,7 @@ namespace UnityEngine {
 
 		static void Each (Func<MonoBehaviour, bool> pending, Action<MonoBehaviour> message) {
 			foreach (MonoBehaviour part in Parts<MonoBehaviour> (false)) {
-				if (!part.destroyed && part.enabled && part.gameObject.activeInHierarchy && pending (part)) {
+				if (!part.destroyed && part.awake && part.enabled && part.gameObject.activeInHierarchy && pending (part)) {
 					message (part);
 				}
 			}
