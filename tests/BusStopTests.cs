@@ -5,67 +5,52 @@ using Xunit;
 // Jobs 1 to 3: bus stop pick-up, its skip, final drop-off; in the level example/ builds.
 public class BusStopTests : SceneTest {
 	Level level;
-	GameObject cam, skip, end;
-	CarParkGameRule rule;
-	RCCCarControllerV2 car;
-	BusRoadInfo info;
-	BusParkMission stop;
-	StartPointStockHeap heap;
-	FinalParkingPoint final;
 
+	// Built after the base class has loaded the empty scene.
 	public BusStopTests () {
 		level = new Level ();
-		cam = level.cam;
-		skip = level.skip;
-		end = level.end;
-		rule = level.rule;
-		car = level.car;
-		info = level.info;
-		stop = level.stop;
-		heap = level.heap;
-		final = level.final;
 	}
 
 	[Fact]
 	public void StopPicksUpEveryPrisoner () {
 		PickUp ();
-		Assert.Equal (2, stop.list.Count);
-		Assert.Equal (stop.list, rule.GetCriminalsInCar ());
-		Assert.All (info.swatLists, g => Assert.Same (info.list [4], g.walkPoints [g.nowPoint - 1]));
-		Assert.False (cam.activeSelf || stop.gameObject.activeSelf);
+		Assert.Equal (2, level.stop.list.Count);
+		Assert.Equal (level.stop.list, level.rule.GetCriminalsInCar ());
+		Assert.All (level.info.swatLists, g => Assert.Same (level.info.list [4], g.walkPoints [g.nowPoint - 1]));
+		Assert.False (level.cam.activeSelf || level.stop.gameObject.activeSelf);
 	}
 
 	[Fact]
 	public void SkipInTheLineUpBoardsAndSeatsTheGuardsAtOnce () {
 		ParkAtStop ();
-		Assert.True (PlayUntil (() => stop.inGetInState));
-		stop.Skip (true);
+		Assert.True (PlayUntil (() => level.stop.inGetInState));
+		level.stop.Skip (true);
 		Play (0.2f);
-		Assert.Equal (stop.list, rule.GetCriminalsInCar ());
-		Assert.True (PlayUntil (() => car.canControl, 1.5f));
+		Assert.Equal (level.stop.list, level.rule.GetCriminalsInCar ());
+		Assert.True (PlayUntil (() => level.car.canControl, 1.5f));
 		// The line-up's own wait was killed: boarding does not start again.
 		Play (15);
-		Assert.Equal (stop.list, rule.GetCriminalsInCar ());
-		Assert.False (skip.activeSelf);
+		Assert.Equal (level.stop.list, level.rule.GetCriminalsInCar ());
+		Assert.False (level.skip.activeSelf);
 	}
 
 	[Fact]
 	public void FinalPointDropsEveryPrisonerOff () {
 		PickUp ();
-		level.Park (final);
+		level.Park (level.final);
 		Play (0.1f);
-		Assert.Equal (stop.list, final.list);
-		Assert.True (PlayUntil (() => end.activeSelf));
+		Assert.Equal (level.stop.list, level.final.list);
+		Assert.True (PlayUntil (() => level.end.activeSelf));
 		AssertDroppedOff ();
 	}
 
 	[Fact]
 	public void FinalSkipEndsTheWalksAtOnce () {
 		PickUp ();
-		level.Park (final);
-		Assert.True (PlayUntil (() => final.list.Any (p => p.walkToTarget)));
-		final.Skip ();
-		Assert.True (PlayUntil (() => end.activeSelf, 1.5f));
+		level.Park (level.final);
+		Assert.True (PlayUntil (() => level.final.list.Any (p => p.walkToTarget)));
+		level.final.Skip ();
+		Assert.True (PlayUntil (() => level.end.activeSelf, 1.5f));
 		AssertDroppedOff ();
 	}
 
@@ -73,12 +58,12 @@ public class BusStopTests : SceneTest {
 	[InlineData (5, 3)]
 	[InlineData (1, 1)]
 	public void CreateCriminalSpawnsOneAKeptSplineAndDestroysTheRest (int wanted, int spawned) {
-		heap.targetCriminalCount = wanted;
+		level.heap.targetCriminalCount = wanted;
 		Play (0.1f);
-		Assert.Equal (spawned, stop.list.Count);
+		Assert.Equal (spawned, level.stop.list.Count);
 		Assert.Equal (spawned + 4, Resources.FindObjectsOfTypeAll<CurvySpline> ().Length);
-		Assert.Equal (heap.startPositionCurvySpline, stop.targetGetInStand.positionCurvySpline);
-		Assert.All (stop.list, p => Assert.Contains (heap.startPositionCurvySpline, s => s.FirstVisibleControlPoint.Transform.position == p.transform.position));
+		Assert.Equal (level.heap.startPositionCurvySpline, level.stop.targetGetInStand.positionCurvySpline);
+		Assert.All (level.stop.list, p => Assert.Contains (level.heap.startPositionCurvySpline, s => s.FirstVisibleControlPoint.Transform.position == p.transform.position));
 	}
 
 	[Fact]
@@ -86,37 +71,37 @@ public class BusStopTests : SceneTest {
 		Play (0.1f);
 		// Facing back, beside the area, then with no control.
 		foreach (var pose in new[] { (0f, 180f, true), (3f, 0f, true), (0f, 10f, false) }) {
-			car.transform.position = new Vector3 (pose.Item1, 0, 20);
-			car.transform.rotation = Quaternion.Euler (0, pose.Item2, 0);
-			car.canControl = pose.Item3;
+			level.car.transform.position = new Vector3 (pose.Item1, 0, 20);
+			level.car.transform.rotation = Quaternion.Euler (0, pose.Item2, 0);
+			level.car.canControl = pose.Item3;
 			Play (0.1f);
-			Assert.Null (info.currentParkingMission);
+			Assert.Null (level.info.currentParkingMission);
 		}
-		car.canControl = true;
+		level.car.canControl = true;
 		Play (0.1f);
-		Assert.Same (stop, info.currentParkingMission);
-		Assert.False (car.canControl);
+		Assert.Same (level.stop, level.info.currentParkingMission);
+		Assert.False (level.car.canControl);
 	}
 
 	[Fact]
 	public void BoardingStartsOnceTheLongestLineUpWalkHadItsTime () {
 		ParkAtStop ();
-		Assert.True (PlayUntil (() => stop.inGetInState));
-		Play (stop.list.Max (p => p.walkTime) - 0.1f);
-		Assert.False (stop.detect);
-		Assert.Empty (rule.GetCriminalsInCar ());
+		Assert.True (PlayUntil (() => level.stop.inGetInState));
+		Play (level.stop.list.Max (p => p.walkTime) - 0.1f);
+		Assert.False (level.stop.detect);
+		Assert.Empty (level.rule.GetCriminalsInCar ());
 		Play (0.2f);
-		Assert.True (stop.detect && skip.activeSelf);
+		Assert.True (level.stop.detect && level.skip.activeSelf);
 	}
 
 	[Fact]
 	public void SkipSwatWalkWhileGuardsGetOffSeatsThemAgain () {
 		ParkAtStop ();
-		Assert.True (PlayUntil (() => info.swatLists [0].walkToTarget));
-		info.SkipSwatWalk (true);
-		Assert.True (PlayUntil (() => car.canControl, 1.5f));
-		Assert.All (info.swatLists, g => Assert.Same (info.list [4], g.walkPoints.Last ()));
-		Assert.Empty (rule.GetCriminalsInCar ());
+		Assert.True (PlayUntil (() => level.info.swatLists [0].walkToTarget));
+		level.info.SkipSwatWalk (true);
+		Assert.True (PlayUntil (() => level.car.canControl, 1.5f));
+		Assert.All (level.info.swatLists, g => Assert.Same (level.info.list [4], g.walkPoints.Last ()));
+		Assert.Empty (level.rule.GetCriminalsInCar ());
 	}
 
 	[Theory]
@@ -125,29 +110,29 @@ public class BusStopTests : SceneTest {
 	[InlineData (4, 3, 2)]
 	public void NextBoardingWaitsLessForALongerWalk (float first, float second, float wait) {
 		foreach (float time in new[] { first, second }) {
-			stop.list.Add (Level.Person (null, 0, 0));
-			stop.list.Last ().walkTime = time;
+			level.stop.list.Add (Level.Person (null, 0, 0));
+			level.stop.list.Last ().walkTime = time;
 		}
-		stop.nowindex = 1;
-		Assert.Equal (wait, stop.getNextInterval (), 3);
+		level.stop.nowindex = 1;
+		Assert.Equal (wait, level.stop.getNextInterval (), 3);
 	}
 
 	void ParkAtStop () {
 		Play (0.1f);
-		level.Park (stop);
+		level.Park (level.stop);
 		Play (0.1f);
-		Assert.False (car.canControl);
-		Assert.True (cam.activeSelf);
+		Assert.False (level.car.canControl);
+		Assert.True (level.cam.activeSelf);
 	}
 
 	void PickUp () {
 		ParkAtStop ();
-		Assert.True (PlayUntil (() => car.canControl, 90));
+		Assert.True (PlayUntil (() => level.car.canControl, 90));
 	}
 
-	// Each prisoner stands at the end of a get-off path of the final point.
+	// Each prisoner stands at the level.end of a get-off path of the level.final point.
 	void AssertDroppedOff () {
-		Assert.Empty (rule.GetCriminalsInCar ());
-		Assert.All (stop.list, p => Assert.InRange (p.transform.position.x, 8.7f, 9.3f));
+		Assert.Empty (level.rule.GetCriminalsInCar ());
+		Assert.All (level.stop.list, p => Assert.InRange (p.transform.position.x, 8.7f, 9.3f));
 	}
 }
