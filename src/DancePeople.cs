@@ -94,7 +94,7 @@ public class DancePeople : MonoBehaviour {
 		return time / walkForwardSpeed;
 	}
 
-	public void WalkToTarget (Transform[] points, bool startWalk, bool getOn = false, bool standInLine = false, bool disableObjectFinishGetOn = true) {
+	public void WalkToTarget (Transform[] points, bool startWalk, bool getOn = false, bool standInLine = false, bool disableObjectFinishGetOn = false) {
 		nowPoint = 0;
 		walkPoints = points;
 		walkToStandInLine = standInLine;

@@ -151,8 +151,9 @@ public class Garage : ZallalinComponent {
 				isnowPageLock = true;
 				}
 		}
-		// The wheel list is rebuilt for each car page.
+		// The wheel and paint lists are rebuilt for each car page.
 		wheels.CreatList(cars[nowCar].wheel_list);
+		paints.CreatList(cars[nowCar].paint_list);
 		wheels.FreshSelect(cars[nowCar].nowwheel.Key);
 		upDateNeedMoney.text = "" + cars[nowCar].upDateMoney;
 		fullDateNeedMoney.text = "$0.99";

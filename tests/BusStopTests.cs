@@ -13,11 +13,20 @@ public class BusStopTests : SceneTest {
 
 	[Fact]
 	public void StopPicksUpEveryPrisoner () {
-		PickUp ();
+		ParkAtStop ();
+		Assert.True (PlayUntil (() => level.info.swatLists [0].walkToTarget));
+		Assert.Equal (Vector3.one, level.info.swatLists [0].transform.localScale);
+		Assert.True (PlayUntil (() => level.car.canControl, 90));
 		Assert.Equal (2, level.stop.list.Count);
 		Assert.Equal (level.stop.list, level.rule.GetCriminalsInCar ());
-		Assert.All (level.info.swatLists, g => Assert.Same (level.info.list [4], g.walkPoints [g.nowPoint - 1]));
+		Assert.All (level.info.swatLists, g => Assert.Same (level.info.list [4], g.transform.parent));
 		Assert.False (level.cam.activeSelf || level.stop.gameObject.activeSelf);
+		// The prisoners ride with the bus.
+		Vector3[] seats = level.stop.list.Select (p => p.transform.position + Vector3.forward * 40).ToArray ();
+		level.car.transform.position += Vector3.forward * 40;
+		for (int i = 0; i < seats.Length; i++) {
+			Near (seats [i], level.stop.list [i].transform.position);
+		}
 	}
 
 	[Fact]
@@ -130,9 +139,10 @@ public class BusStopTests : SceneTest {
 		Assert.True (PlayUntil (() => level.car.canControl, 90));
 	}
 
-	// Each prisoner stands at the level.end of a get-off path of the level.final point.
+	// Each prisoner stands, at full scale, at the end of a get-off path of the final point.
 	void AssertDroppedOff () {
 		Assert.Empty (level.rule.GetCriminalsInCar ());
 		Assert.All (level.stop.list, p => Assert.InRange (p.transform.position.x, 8.7f, 9.3f));
+		Assert.All (level.stop.list, p => Assert.Equal (Vector3.one, p.transform.localScale));
 	}
 }

@@ -174,15 +174,19 @@ public class GarageTests : SceneTest {
 		TextWriter console = Console.Out;
 		StringWriter log = new StringWriter ();
 		Console.SetOut (log);
-		garage.wheels.buttons[2].OnClick ();
-		Assert.Equal ("Wheel1a", car.nowwheel.Key);
 		garage.wheels.buttons[1].OnClick ();
-		garage.paints.CreatList (car.paint_list);
+		garage.PaintClick ();
+		Assert.True (garage.paints.buttons[0].selectMark.activeSelf && !garage.paints.buttons[1].selectMark.activeSelf);
 		garage.paints.buttons[1].OnClick ();
 		Console.SetOut (console);
 		Assert.Equal ("Wheel1b Paint1b", car.nowwheel.Key + " " + car.nowpaint.Key);
 		Assert.True (garage.wheels.buttons[1].selectMark.activeSelf && !garage.wheels.buttons[0].selectMark.activeSelf);
 		Assert.Equal ("PlaySound WheelUpdate\nPlaySound Paint\n", log.ToString ());
+		// The next car's page lists its own paints; its locked one changes nothing.
+		garage.OnRight ();
+		Assert.Equal (new[] { "Paint2a", "Paint2b" }, garage.paints.buttons.Select (b => b.data.Key));
+		garage.paints.buttons[1].OnClick ();
+		Assert.Equal ("Paint2a", garage.GetNowCar ().nowpaint.Key);
 	}
 
 	[Fact]
