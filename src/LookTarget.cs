@@ -35,9 +35,9 @@ public class LookTarget : MonoBehaviour {
 			//朝向设定目标
 			if(lookRotationFlag){
 				transform.LookAt(target);
+				//偏移
+				transform.Rotate(rotateOffeset);
 			}
-			//偏移
-			transform.Rotate(rotateOffeset);
 			//设置缩放
 			targetScale = Vector3.one;
 			// Scale along each chosen axis is the distance between the two points in units of

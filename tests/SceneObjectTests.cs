@@ -164,6 +164,9 @@ public class SceneObjectTests : SceneTest {
 		Near (new Vector3 (0, 0, 1), beam.transform.position);
 		Assert.Equal (90, beam.transform.eulerAngles.y, 2);
 		Near (new Vector3 (1, 1, 2.5f), beam.transform.localScale);
+		beam.lookRotationFlag = false;
+		Play (0.1f);
+		Assert.Equal (90, beam.transform.eulerAngles.y, 2);
 	}
 
 	[Fact]
