@@ -197,9 +197,7 @@ public class BusParkMission : MonoBehaviour
 	}
 	public static int ComparentDencePeople(DancePeople a, DancePeople b)
 	{
-		int result=0;
-		result = a.transform.GetSiblingIndex () - b.transform.GetSiblingIndex ();
-		return result;
+		return a.transform.GetSiblingIndex () - b.transform.GetSiblingIndex ();
 
 	}
 

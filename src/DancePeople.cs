@@ -179,14 +179,12 @@ public class DancePeople : MonoBehaviour {
 	}
 
 	bool InCrouchWalk (AnimatorClipInfo[] targetClipInfo) {
-		bool returnValue = false;
 		for (int i = 0; i < targetClipInfo.Length; i ++) {
 			if (targetClipInfo[i].clip.name.Contains ("CrouchWalk")) {
-				returnValue = true;
-				return returnValue;
+				return true;
 			}
 		}
-		return returnValue;
+		return false;
 	}
 
 	/// <summary>

@@ -59,8 +59,7 @@ public class Screenshot : MonoBehaviour {
 
     public string GetPreFileLocation () {
         // Falls back to the data path until a folder has been saved under the same "Location" key.
-        string location = PlayerPrefs.GetString ("Location", Application.dataPath);
-        return location;
+        return PlayerPrefs.GetString ("Location", Application.dataPath);
 
     }
 
@@ -69,8 +68,6 @@ public class Screenshot : MonoBehaviour {
     }
 
     public string GetSceneName () {
-        string sceneName = string.Empty;
-        sceneName += UnityEngine.Application.loadedLevelName;
-        return sceneName;
+        return UnityEngine.Application.loadedLevelName;
     }
 }

@@ -30,7 +30,7 @@ public class SpecialOfferLoader : MonoBehaviour {
 	public void ShowSpecialOffer ()
 	{
 		// The prefab needs a RectTransform on its root, because the copy below uses it directly.
-		specialOfferItem = Instantiate (specialOfferStoreItemPrefab as GameObject) as GameObject;
+		specialOfferItem = Instantiate (specialOfferStoreItemPrefab);
 
 		RectTransform targetRectTransform = specialOfferItem.gameObject.GetComponent<RectTransform> ();
 		RectTransform sourceRectTransform = gameObject.GetComponent<RectTransform> ();
