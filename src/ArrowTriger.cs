@@ -11,8 +11,6 @@ public class ArrowTriger : MonoBehaviour
 
 	public bool hasShowTip;
 
-	private static TweenCallback ev;
-	
 	public Arrow GetArrowComponent
 	{
 		get
