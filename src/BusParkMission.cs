@@ -168,12 +168,12 @@ public class BusParkMission : MonoBehaviour
 
 	public Transform[] GetGetInPath(int index,bool inLine)
 	{
-		List<Transform> targetPass = new List<Transform> ();
+		List<Transform> targetPath = new List<Transform> ();
 		if (inLine) {
 			for (int i = 0; i < missionStockHeap.startPositionCurvySpline [index].ControlPointCount; i++) {
 				if (i == 0)
 					continue;
-				targetPass.Add (missionStockHeap.startPositionCurvySpline [index].ControlPoints [i].Transform);
+				targetPath.Add (missionStockHeap.startPositionCurvySpline [index].ControlPoints [i].Transform);
 			}
 		} else {
 			// Prisoners in front of the last bus point first take the turn-around points; everyone
@@ -183,17 +183,17 @@ public class BusParkMission : MonoBehaviour
 				for (int i = 0; i < info.list.Length; i++) {
 					if (i >= info.getInInversePointCount)
 						break;
-					targetPass.Add (info.list [i]);
+					targetPath.Add (info.list [i]);
 				}
 			}
 
 			for (int i = info.getInInversePointCount; i < info.list.Length; i++) {
-				targetPass.Add (info.list [i]);
+				targetPath.Add (info.list [i]);
 			}
 
 		}
 
-		return targetPass.ToArray ();
+		return targetPath.ToArray ();
 	}
 	public static int ComparentDencePeople(DancePeople a, DancePeople b)
 	{

@@ -184,39 +184,39 @@ public class BusRoadInfo : MonoBehaviour {
 
 	public Transform[] GetSwatPath(int index,bool getIn)
 	{
-		List<Transform> targetPass = new List<Transform> ();
+		List<Transform> targetPath = new List<Transform> ();
 		if (getIn) {
-			CurvySpline targetControlpoints = swatTargetGetOffPositionLists[index];
-			targetControlpoints.RefreshImmediately (true, true, false);
-			for (int i = 0; i < targetControlpoints.ControlPointCount; i++) {
+			CurvySpline targetSpline = swatTargetGetOffPositionLists[index];
+			targetSpline.RefreshImmediately (true, true, false);
+			for (int i = 0; i < targetSpline.ControlPointCount; i++) {
 				
-				targetPass.Add (targetControlpoints.ControlPoints[i].Transform);
+				targetPath.Add (targetSpline.ControlPoints[i].Transform);
 			}
 
 			// Boarding walks the guard's spot spline forward, then the bus path from
 			// swatGetInPointIndex on.
 			for (int i = swatGetInPointIndex; i < list.Length; i++) {
-				targetPass.Add (list[i]);
+				targetPath.Add (list[i]);
 			}
 
 		} else {
 			for (int i = 0; i < getOffPathStart.Length; i++) {
 				if (i >= swatGetOffPointCount)
 					break;
-				targetPass.Add (getOffPathStart [i]);
+				targetPath.Add (getOffPathStart [i]);
 			}
 
-			CurvySpline targetControlpoints = swatTargetGetOffPositionLists[index];
-			targetControlpoints.RefreshImmediately (true, true, false);
+			CurvySpline targetSpline = swatTargetGetOffPositionLists[index];
+			targetSpline.RefreshImmediately (true, true, false);
 			// Getting off runs the same spline backwards, ending at the guard's spot.
-			for (int i = targetControlpoints.ControlPointCount-1; i >=0; i--) {
+			for (int i = targetSpline.ControlPointCount-1; i >=0; i--) {
 				
-				targetPass.Add (targetControlpoints.ControlPoints[i].Transform);
+				targetPath.Add (targetSpline.ControlPoints[i].Transform);
 			}
 
 		}
 
-		return targetPass.ToArray ();
+		return targetPath.ToArray ();
 	}
 
 

@@ -51,9 +51,9 @@ public class Garage : ZallalinComponent {
 
 		for (int i = 0; i < cars.Count; i++)
 		{
-			GameObject carl = (GameObject) Instantiate(Resources.Load("ShowBus/"+cars[i].toshow));
-			carl.transform.SetParent(busSpace.transform,false);
-			carShows.Add(carl);
+			GameObject carShow = (GameObject) Instantiate(Resources.Load("ShowBus/"+cars[i].toshow));
+			carShow.transform.SetParent(busSpace.transform,false);
+			carShows.Add(carShow);
 			// Preselects the user's saved car; with no match the first car stays selected.
 			if(cars[i].Key == Main.Sington().GetUserData().nowcar)
 			{
