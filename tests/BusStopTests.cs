@@ -2,7 +2,7 @@ using System.Linq;
 using UnityEngine;
 using Xunit;
 
-// Jobs 1 to 3: bus stop pick-up, its skip, final drop-off; in the level example/ builds.
+// Bus stop pick-up, its skip and the final drop-off, in the level example/ builds.
 public class BusStopTests : SceneTest {
 	Level level;
 
